@@ -1,0 +1,14 @@
+/// <summary>
+/// LegacyOff is 0, the enum default, so an unset group reads as LegacyOff; A–G are seven groups.
+/// </summary>
+public enum ABTestHepta
+{
+	LegacyOff = 0,
+	A = 1,
+	B = 2,
+	C = 3,
+	D = 4,
+	E = 5,
+	F = 6,
+	G = 7,
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class ChangeMaterialColorDueDaytime : MonoBehaviour
+{
+    public Color dayInitialColor;
+    public Color nightInitialColor;
+    public Color overcastInitialColor;
+    public Color sunsetInitialColor;
+
+    private Renderer _renderer;
+    private RenderSettingsAdditive _renderSettingsAdditive;
+
+    private void Awake()
+    {
+        _renderer = GetComponent<Renderer>();
+        _renderSettingsAdditive = FindObjectOfType<RenderSettingsAdditive>();
+    }
+
+    private void OnEnable()
+    {
+        // As with the particle version, each enable without RenderSettingsAdditive adds another
+        // OnLoadLight handler.
+        if (_renderSettingsAdditive == null)
+            RenderSettingsAdditive.OnLoadLight += UpdateMaterial;
+        else
+            UpdateMaterial();
+    }
+
+    private void OnDestroy()
+    {
+        RenderSettingsAdditive.OnLoadLight -= UpdateMaterial;
+    }
+
+    private void UpdateMaterial()
+    {
+        if (!gameObject.activeSelf)
+            return;
+
+        if (_renderSettingsAdditive == null)
+            _renderSettingsAdditive = FindObjectOfType<RenderSettingsAdditive>();
+     
+        // The tint goes on sharedMaterial, so every renderer using that material changes.
+        _renderer.sharedMaterial.SetColor("_TintColor", TakeColor(_renderSettingsAdditive.gameObject.name));
+    }
+
+    private Color TakeColor(string _name)
+    {
+        switch (_name)
+        {
+            case "CityDay":
+                return dayInitialColor;
+            case "CityNight":
+                return nightInitialColor;
+            case "CitySunset":
+                return sunsetInitialColor;
+            case "CityOvercast":
+                return overcastInitialColor;
+            default:
+                // An unknown time-of-day name deactivates the object, and black is still applied
+                // as the tint.
+                gameObject.SetActive(false);
+                break;
+        }
+
+        return Color.black;
+    }
+}
