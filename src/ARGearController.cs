@@ -28,9 +28,18 @@ public class ARGearController : MonoBehaviour
 
     private void OnInitialized()
     {
+        // ARButton kept the character across the scene load at zero scale; it is shown in front
+        // of the camera once the AR session starts.
+        var character = GameObject.Find("CustomCharacter");
+        if (character == null)
+            return;
+
+        character.transform.position = _camera.transform.position + _camera.transform.rotation * new Vector3(0f, 0f, 2f);
+        character.transform.localScale = Vector3.one;
     }
 
     public void TakePicture()
     {
+        ScreenCapture.CaptureScreenshot("ARGear_" + System.DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".png");
     }
 }

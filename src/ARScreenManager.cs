@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Sniper3D.Extensions;
 using UnityEngine;
 
 public class ARScreenManager : MonoBehaviour

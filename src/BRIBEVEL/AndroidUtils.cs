@@ -14,7 +14,7 @@ namespace BRIBEVEL
         /// object and should dispose it. A null dictionary yields an empty map.
         /// </summary>
         public static AndroidJavaObject HashMapFromDictionary(
-            IDictionary<string, object> parameters)
+            this IDictionary<string, object> parameters)
         {
             var javaHashMapObject = new AndroidJavaObject("java.util.HashMap");
             if (parameters != null)

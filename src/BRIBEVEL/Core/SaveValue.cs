@@ -686,4 +686,127 @@ namespace BRIBEVEL.Core
         }
     }
     #endregion
+    #region Value Base Classes
+    public enum SaveValueType : byte
+    {
+        Bool,
+        String,
+        Object,
+        Array,
+        Number
+    }
+
+    public interface IBinarizable
+    {
+        void WriteBinary(BinaryWriter writer, KeyStore keyStore);
+        void ReadBinary(BinaryReader reader, KeyStore keyStore);
+    }
+
+    public abstract class SaveValue
+    {
+        public abstract SaveValueType GetSaveValueType();
+
+        /// <summary>
+        /// Creates an empty value of the given <see cref="SaveValueType"/>; null for an unknown type.
+        /// </summary>
+        public static SaveValue Instantiate(byte type)
+        {
+            switch ((SaveValueType)type)
+            {
+                case SaveValueType.Bool: return new SaveBool();
+                case SaveValueType.String: return new SaveString();
+                case SaveValueType.Object: return new SaveObject();
+                case SaveValueType.Array: return new SaveArray();
+                case SaveValueType.Number: return new SaveNumber();
+                default: return null;
+            }
+        }
+
+        public static implicit operator SaveValue(int val)
+        {
+            return new SaveNumber(val);
+        }
+        public static implicit operator SaveValue(float val)
+        {
+            return new SaveNumber(val);
+        }
+        public static implicit operator SaveValue(long val)
+        {
+            return new SaveNumber(val);
+        }
+        public static implicit operator SaveValue(double val)
+        {
+            return new SaveNumber(val);
+        }
+
+        public static explicit operator int(SaveValue val)
+        {
+            return (int)((SaveNumber)val).LongValue;
+        }
+        public static explicit operator float(SaveValue val)
+        {
+            return (float)((SaveNumber)val).DoubleValue;
+        }
+        public static explicit operator long(SaveValue val)
+        {
+            return ((SaveNumber)val).LongValue;
+        }
+    }
+
+    /// <summary>
+    /// A number that keeps an integer exactly (for example DateTime ticks) or a floating point value.
+    /// </summary>
+    public class SaveNumber : SaveValue, IBinarizable
+    {
+        private bool _isInteger;
+        private long _long;
+        private double _double;
+
+        public SaveNumber()
+        {
+            _isInteger = true;
+        }
+        public SaveNumber(long val)
+        {
+            _isInteger = true;
+            _long = val;
+        }
+        public SaveNumber(double val)
+        {
+            _double = val;
+        }
+
+        internal long LongValue
+        {
+            get { return _isInteger ? _long : (long)_double; }
+        }
+        internal double DoubleValue
+        {
+            get { return _isInteger ? _long : _double; }
+        }
+
+        public override SaveValueType GetSaveValueType()
+        {
+            return SaveValueType.Number;
+        }
+
+        public void WriteBinary(BinaryWriter writer, KeyStore keyStore)
+        {
+            writer.Write(_isInteger);
+            if (_isInteger)
+                writer.Write(_long);
+            else
+                writer.Write(_double);
+        }
+
+        public void ReadBinary(BinaryReader reader, KeyStore keyStore)
+        {
+            _isInteger = reader.ReadBoolean();
+            if (_isInteger)
+                _long = reader.ReadInt64();
+            else
+                _double = reader.ReadDouble();
+        }
+    }
+    #endregion
 }

@@ -46,11 +46,18 @@ namespace BRIBEVEL.Modules.IAPModule
 
 		private static void CommonInitialize(IEnumerable<string> productList, IEnumerable<string> validatorSkuWhiteList, Action<AndroidJavaObject, bool> unityActivityAction)
 		{
+			if(Application.isEditor)
+				return;
+			AndroidBillingHelper = new AndroidJavaClass("com.bribevel.billing.AndroidBillingHelper");
+			Create();
+			using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (var activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+				unityActivityAction(activity, Debug.isDebugBuild);
 		}
 
 		public static void SetPayload(IDictionary<string,object> payload)
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			if(payload != null)
 				AndroidBillingHelper.CallStatic("SetCustomPayload", payload.HashMapFromDictionary());
@@ -58,7 +65,7 @@ namespace BRIBEVEL.Modules.IAPModule
 
 		public static void SetPlayerId(string playerId)
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			if(!string.IsNullOrEmpty(playerId))
 				AndroidBillingHelper.CallStatic("SetCustomPlayerId", playerId);
@@ -66,28 +73,28 @@ namespace BRIBEVEL.Modules.IAPModule
 
 		public static void MarkAsPayingUser()
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			AndroidBillingHelper.CallStatic("MarkPayingUser");
 		}
 
 		public static bool IsBillingIsAvailable()
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return false;
 			return AndroidBillingHelper.CallStatic<bool>("IsAvailable");
 		}
 
 		public static bool IsPayingUser()
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return false;
 			return AndroidBillingHelper.CallStatic<bool>("IsPayingUser");
 		}
 
 		public static void BuyProduct(string productId, string placement, IDictionary<string, string> customAnalyticsParameters)
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			// The using blocks release the Java references to UnityPlayer and the current activity
 			// once the call returns.
@@ -109,14 +116,14 @@ namespace BRIBEVEL.Modules.IAPModule
 
 		public static void ConsumeProduct(string productId)
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			AndroidBillingHelper.CallStatic("Consume", productId);
 		}
 
 		public static void BuySubscription(string productId, string placement, string[] subscriptionIdsToReplace, IDictionary<string, string> customAnalyticsParameters)
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			using (AndroidJavaClass unityActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
@@ -134,14 +141,14 @@ namespace BRIBEVEL.Modules.IAPModule
 
 		public static void ResetSubscriptionExpirations()
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			AndroidBillingHelper.CallStatic("ResetSubscriptionExpirations");
 		}
 
 		public static void UpdatePurchases()
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			AndroidBillingHelper.CallStatic("UpdatePurchases");
 		}
@@ -154,7 +161,7 @@ namespace BRIBEVEL.Modules.IAPModule
 		public static ProductInfo GetProduct(string productId)
 		{
 			string productString = null;
-			if(Application.isEditor)
+			if(!Application.isEditor)
 				productString = AndroidBillingHelper.CallStatic<string>("GetProduct", productId);
 			if(string.IsNullOrEmpty(productString))
 				return null;
@@ -178,7 +185,7 @@ namespace BRIBEVEL.Modules.IAPModule
 		public static PurchaseInfo GetPurchase(string productId)
 		{
 			string purchasesString = null;
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return null;
 			purchasesString = AndroidBillingHelper.CallStatic<string>("GetPurchase", productId);
 			if(string.IsNullOrEmpty(purchasesString))
@@ -194,7 +201,7 @@ namespace BRIBEVEL.Modules.IAPModule
 
 		public static void UpdateProducts()
 		{
-			if(!Application.isEditor)
+			if(Application.isEditor)
         return;
 			AndroidBillingHelper.CallStatic("UpdateProducts");
 		}
@@ -322,6 +329,7 @@ namespace BRIBEVEL.Modules.IAPModule
 
 		public void onException(string error)
 		{
+			Debug.LogError("IAP: " + error);
 		}
 
 		/// <summary>

@@ -1,0 +1,9 @@
+namespace BRIBEVEL.Modules.AdsModule
+{
+    public interface IProvider
+    {
+        string Id { get; }
+
+        void Initialize();
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRIBEVEL.Modules.AdsModule
+{
+    public interface IVideoCrosspromo
+    {
+    }
+}

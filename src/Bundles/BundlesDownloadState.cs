@@ -1,0 +1,6 @@
+namespace Bundles
+{
+    public enum BundlesDownloadState
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Bundles
+{
+    public class Manifest
+    {
+        public class Bundle
+        {
+        }
+    }
+}

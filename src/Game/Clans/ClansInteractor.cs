@@ -1,0 +1,6 @@
+namespace Game.Clans
+{
+    public class ClansInteractor
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Menu
+{
+    public class Window : MonoBehaviour
+    {
+    }
+}

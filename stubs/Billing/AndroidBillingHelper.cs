@@ -1,0 +1,142 @@
+// Stand-in for the Java billing helper (com.bribevel.billing.AndroidBillingHelper) and its store, reached through
+// the JNI stand-in. The store has no catalogue and never takes payment: every purchase fails. Answers go
+// synchronously to the receiver object by SendMessage, as UnitySendMessage does.
+using java.util;
+using UnityEngine;
+
+namespace com.bribevel.billing
+{
+    public static class AndroidBillingHelper
+    {
+        private const string ReceiverName = "BRIBEVEL.Modules.IAPModule.AndroidBillingBinding";
+
+        private static bool _initialized;
+        private static bool _payingUser;
+        private static string _playerId;
+        private static HashMap _payload;
+
+        static AndroidBillingHelper()
+        {
+            Engine.Booting += () =>
+            {
+                _initialized = false;
+                _payingUser = false;
+                _playerId = null;
+                _payload = null;
+            };
+        }
+
+        public static void Init(object activity, string googleKey, string[] products, string[] skuWhiteList, bool debug)
+        {
+            Start("Google Play", products);
+        }
+
+        public static void InitAmazon(object activity, string[] products, string[] skuWhiteList, bool debug)
+        {
+            Start("Amazon", products);
+        }
+
+        public static void SetCustomPayload(HashMap payload)
+        {
+            _payload = payload;
+        }
+
+        public static void SetCustomPlayerId(string playerId)
+        {
+            _playerId = playerId;
+        }
+
+        public static void MarkPayingUser()
+        {
+            _payingUser = true;
+        }
+
+        public static bool IsAvailable()
+        {
+            return _initialized;
+        }
+
+        public static bool IsPayingUser()
+        {
+            return _payingUser;
+        }
+
+        public static void BuyProduct(object activity, string sku, string placement, HashMap customParameters)
+        {
+            Purchase(sku, placement, false);
+        }
+
+        public static void BuySubscription(object activity, string sku, string placement, HashMap customParameters,
+            string[] toReplace)
+        {
+            Purchase(sku, placement, true);
+        }
+
+        public static void Consume(string sku)
+        {
+            // Nothing was bought, so there is nothing to consume.
+            Answer("onConsumeFinished", sku + ";false");
+        }
+
+        /// <summary>
+        /// No subscription was ever bought: there is no expiration to reset.
+        /// </summary>
+        public static void ResetSubscriptionExpirations()
+        {
+        }
+
+        public static void UpdateProducts()
+        {
+            Answer("onProductsUpdateFinished", "true");
+        }
+
+        public static void UpdatePurchases()
+        {
+            Answer("onPurchasesUpdateFinished", "true");
+        }
+
+        /// <summary>
+        /// The store has no catalogue: no product is known.
+        /// </summary>
+        public static string GetProduct(string sku)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Nothing is ever bought: no purchase is found.
+        /// </summary>
+        public static string GetPurchase(string sku)
+        {
+            return null;
+        }
+
+        private static void Start(string store, string[] products)
+        {
+            _initialized = true;
+            Debug.Log("Billing: " + store + " started with " + (products == null ? 0 : products.Length) + " products");
+            Answer("onBillingStarted", "true");
+        }
+
+        private static void Purchase(string sku, string placement, bool isSubscription)
+        {
+            Debug.Log("Billing: " + (isSubscription ? "subscription " : "product ") + sku + " at " + placement
+                + " for player " + _playerId + " (payload entries: " + (_payload == null ? 0 : _payload.size())
+                + "): not paid");
+            // sku;orderId;token;isSubscription;expirationMillis;result
+            Answer("onPurchaseFinished", sku + ";;;" + (isSubscription ? "true" : "false") + ";0;FAILED");
+        }
+
+        private static void Answer(string method, string text)
+        {
+            GameObject receiver = GameObject.Find(ReceiverName);
+            if (receiver == null)
+            {
+                Debug.LogWarning("Billing: no receiver object " + ReceiverName + " for " + method);
+                return;
+            }
+
+            receiver.SendMessage(method, text);
+        }
+    }
+}
