@@ -21,6 +21,19 @@ public class ARGearController : MonoBehaviour
         UnityARUtility.Initialized += OnInitialized;
     }
 
+    private void OnDisable()
+    {
+        SceneManager.sceneLoaded -= OnLevelFinishedLoading;
+    }
+
+    private void OnDestroy()
+    {
+        // The handlers Start added go with the controller, so after another visit to the gear
+        // view a press takes one picture, not one per visit.
+        ARGameUI.OnTakePicture -= TakePicture;
+        UnityARUtility.Initialized -= OnInitialized;
+    }
+
     private void OnLevelFinishedLoading(Scene scene, LoadSceneMode mode)
     {
         _tutorial.SetActive(true);

@@ -16,13 +16,6 @@ public class ChangeSpeedDueWind : MonoBehaviour
 
     private void Start()
     {
-        // Without a LevelController there is no wind to read, so the object is turned off.
-        if (LevelController.Instance == null)
-        {
-            gameObject.SetActive(false);
-            return;
-        }
-
         // sharedMaterial is changed for every renderer using it, so the starting values are kept
         // for OnDestroy to restore.
         if (_renderer.sharedMaterial.HasProperty("_TintColor"))
@@ -34,6 +27,14 @@ public class ChangeSpeedDueWind : MonoBehaviour
 
         if (_renderer.sharedMaterial.HasProperty("_ParticleSpeed"))
             _initialStartParticleSpeed = _renderer.sharedMaterial.GetFloat("_ParticleSpeed");
+
+        // Without a LevelController there is no wind to read, so the object is turned off.
+        // The starting values are read first: OnDestroy restores them even then.
+        if (LevelController.Instance == null)
+        {
+            gameObject.SetActive(false);
+            return;
+        }
 
         // Updates run only when all three properties exist.
         if (_renderer.sharedMaterial.HasProperty("_TintColor") && _renderer.sharedMaterial.HasProperty("_CloudSpeed")

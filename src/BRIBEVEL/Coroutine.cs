@@ -71,7 +71,8 @@ namespace BRIBEVEL
         /// </summary>
         public void Cancel()
         {
-            if (_exception != null) {
+            // Finish clears the owner, so a coroutine that ended with a value is left as it is.
+            if (_exception != null || _owner == null) {
                 return;
             }
 

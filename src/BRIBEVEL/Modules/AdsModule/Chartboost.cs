@@ -184,7 +184,9 @@ namespace BRIBEVEL.Modules.AdsModule
             }
         }
 
-        string m_lastVideoPlacementShown;
+        // Static: the SDK events reach the handlers of the provider that initialized first, whichever
+        // provider showed the ad, so the placement shown is shared.
+        static string m_lastVideoPlacementShown;
         Action<bool> lastVideoAction;
 
         void IVideo.Show(string placement, Action<bool> completed)
@@ -218,7 +220,8 @@ namespace BRIBEVEL.Modules.AdsModule
             RequestInterstitialCache(_interstitialLocation);
         }
 
-        string lastInterstitialPlacementShown;
+        // Static, as the video placement above.
+        static string lastInterstitialPlacementShown;
         Action<bool> lastInterstitialAction;
 
         void IInterstitial.Show(string placement, Action<bool> completed)
