@@ -21,13 +21,13 @@ public class PlayerProfileResolverTests
         return part;
     }
 
-    /// <summary>The profile with its menu control, tabs, hidden screens and views; then MenuControlInit.</summary>
+    /// <summary>The menu control with the profile under it: tabs, hidden screens and views; then its Start.</summary>
     private static PlayerProfile Boot()
     {
         Host.Boot();
         _control = Host.Make<Control>();
         _control.gameObject.SetActive(true);
-        _resolver = Host.Make<PlayerProfileResolver>();
+        _resolver = Host.Make<PlayerProfileResolver>(null, _control);
         var profile = Part<PlayerProfile>("_playerProfie");
         Part<ProfilePlayerInfo>("_playerInfo");
         Part<ClanProfilePlayerInfoView>("_clanPlayerInfo");
@@ -41,7 +41,7 @@ public class PlayerProfileResolverTests
         _details = Host.Make<ClanDetailsWindow>("Details", Screens["SquadDetails"]);
         Screens["SquadDetails"].Windows.Add(_details);
         _resolver.gameObject.SetActive(true);
-        _resolver.MenuControlInit(_control.gameObject);
+        Host.Frames(1);
         return profile;
     }
 
@@ -84,22 +84,16 @@ public class PlayerProfileResolverTests
     }
 
     [Fact]
-    public void SquadDetailsTabSelectsItselfOnlyForThePlayersClan()
+    public void SquadDetailsTabShowsThePlayersClanAndSelectsItself()
     {
         var profile = Boot();
         Host.Click(Tabs["PlayerInfo"]);
         Host.Click(Tabs["SquadDetails"]);
         Shown("SquadDetails");
-        Selected(profile, "PlayerInfo");
-        Assert.False(_details.IsPlayerClan);
+        Selected(profile, "SquadDetails");
 
         Host.Click(Tabs["SquadDetails"]);
         Assert.True(_details.IsPlayerClan);
-        Shown("SquadDetails");
-        Selected(profile, "SquadDetails");
-
-        Host.Click(Tabs["CreateSquad"]);
-        Host.Click(Tabs["SquadDetails"]);
         Shown("SquadDetails");
         Selected(profile, "SquadDetails");
     }

@@ -10,12 +10,15 @@ namespace UnityEngine
     {
         private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> _methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
-        internal static void Send(MonoBehaviour behaviour, string name, object value = null)
+        /// <summary>
+        /// False when the behaviour has no method of that name.
+        /// </summary>
+        internal static bool Send(MonoBehaviour behaviour, string name, object value = null)
         {
             var method = Find(behaviour.GetType(), name);
             if (method == null)
             {
-                return;
+                return false;
             }
             try
             {
@@ -25,6 +28,7 @@ namespace UnityEngine
             {
                 LogException(e.InnerException);
             }
+            return true;
         }
 
         internal static void LogException(Exception e)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Object): the base of everything the engine owns.
 // A destroyed object compares equal to null, as in Unity.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -124,6 +125,22 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));
+        }
+
+        /// <summary>
+        /// Every T of the active objects.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new System.Collections.Generic.List<T>();
+            foreach (var go in Engine.Objects)
+            {
+                if (go.activeInHierarchy)
+                {
+                    found.AddRange(go.components.OfType<T>().Where(component => component));
+                }
+            }
+            return found.ToArray();
         }
     }
 }
