@@ -80,4 +80,13 @@ public class ABTestTests : IDisposable
         Assert.False(Host.Logged("[Error]"));
         Assert.Contains("shop", PlayerPrefs.GetString("ABTest.KnowTests", ""));
     }
+
+    [Fact]
+    public void ServerWithoutTheTestsKeyStartsWithNoError()
+    {
+        File.WriteAllText(Server, "{\"Other\":1}");
+        Host.Boot();
+        Assert.True(Host.Logged("RemoteConfig: fetched 1 values, changed"));
+        Assert.False(Host.Logged("[Error]"));
+    }
 }

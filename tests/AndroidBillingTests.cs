@@ -1,15 +1,27 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using BRIBEVEL.Modules.IAPModule;
 using UnityEngine;
 using Xunit;
 using static BRIBEVEL.Modules.IAPModule.AndroidBillingBinding;
 
-public class AndroidBillingTests
+public class AndroidBillingTests : IDisposable
 {
+    private static readonly string Catalogue = Path.Combine(AppContext.BaseDirectory, "Store.json");
     private readonly List<string> _answers = new List<string>();
     private PurchaseInfo _purchase;
     private SubscriptionInfo _subscription;
+
+    public AndroidBillingTests()
+    {
+        File.WriteAllText(Catalogue, "{\"gems\":{\"name\":\"Gems\",\"price\":\"$0.99\"},\"vip\":{\"name\":\"VIP\",\"price\":\"$4.99\"}}");
+    }
+
+    public void Dispose()
+    {
+        File.Delete(Catalogue);
+    }
 
     private void Started(bool ok) => _answers.Add("started " + ok);
     private void Products(bool ok) => _answers.Add("products " + ok);
@@ -59,15 +71,18 @@ public class AndroidBillingTests
             SetPayload(new Dictionary<string, object> { { "clan", "red" }, { "", "x" } });
             BuyProduct("gems", "shop", new Dictionary<string, string> { { "from", "menu" } });
             BuySubscription("vip", "shop", new string[0], null);
+            BuyProduct("coins", "shop", null);
             ConsumeProduct("gems");
             UpdateProducts();
             UpdatePurchases();
             Assert.False(IsPayingUser());
             MarkAsPayingUser();
             Assert.True(IsPayingUser());
-            Assert.Null(GetProduct("gems"));
+            var gems = GetProduct("gems");
+            Assert.Equal(("Gems", "gems", "$0.99"), (gems.Name, gems.Sku, gems.Price));
+            Assert.Null(GetProduct("coins"));
             Assert.Null(GetPurchase("gems"));
-            Assert.Equal(new[] { "started True", "gems False FAILED", "vip True FAILED", "consumed gems False",
+            Assert.Equal(new[] { "started True", "gems False FAILED", "vip True FAILED", "coins False SKU_INVALID", "consumed gems False",
                 "products True", "purchases True" }, _answers);
             Assert.True(Host.Logged("Billing: Google Play started with 2 products"));
             Assert.True(Host.Logged("Billing: product gems at shop for player p1 (payload entries: 1): not paid"));

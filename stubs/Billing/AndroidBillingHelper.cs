@@ -1,6 +1,11 @@
 // Stand-in for the Java billing helper (com.bribevel.billing.AndroidBillingHelper) and its store, reached through
-// the JNI stand-in. The store has no catalogue and never takes payment: every purchase fails. Answers go
-// synchronously to the receiver object by SendMessage, as UnitySendMessage does.
+// the JNI stand-in. The store's catalogue is Store.json beside the program (sku -> name and price), read
+// when billing starts; it never takes payment: buying a sku it sells fails, any other is invalid. Answers
+// go synchronously to the receiver object by SendMessage, as UnitySendMessage does.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using java.util;
 using UnityEngine;
 
@@ -9,6 +14,13 @@ namespace com.bribevel.billing
     public static class AndroidBillingHelper
     {
         private const string ReceiverName = "BRIBEVEL.Modules.IAPModule.AndroidBillingBinding";
+        private const string CatalogueFile = "Store.json";
+
+        /// <summary>
+        /// Sku to "name;sku;price", for the skus the store sells.
+        /// </summary>
+        private static Dictionary<string, string> _catalogue = new Dictionary<string, string>();
+        private static string[] _products = new string[0];
 
         private static bool _initialized;
         private static bool _payingUser;
@@ -23,6 +35,8 @@ namespace com.bribevel.billing
                 _payingUser = false;
                 _playerId = null;
                 _payload = null;
+                _catalogue = new Dictionary<string, string>();
+                _products = new string[0];
             };
         }
 
@@ -96,11 +110,12 @@ namespace com.bribevel.billing
         }
 
         /// <summary>
-        /// The store has no catalogue: no product is known.
+        /// A product given at Init that the catalogue lists, as "name;sku;price"; else null.
         /// </summary>
         public static string GetProduct(string sku)
         {
-            return null;
+            string product;
+            return Array.IndexOf(_products, sku) >= 0 && _catalogue.TryGetValue(sku, out product) ? product : null;
         }
 
         /// <summary>
@@ -114,17 +129,37 @@ namespace com.bribevel.billing
         private static void Start(string store, string[] products)
         {
             _initialized = true;
+            _products = products ?? new string[0];
+            _catalogue = ReadCatalogue();
             Debug.Log("Billing: " + store + " started with " + (products == null ? 0 : products.Length) + " products");
             Answer("onBillingStarted", "true");
         }
 
+        private static Dictionary<string, string> ReadCatalogue()
+        {
+            var catalogue = new Dictionary<string, string>();
+            string path = Path.Combine(AppContext.BaseDirectory, CatalogueFile);
+            if (File.Exists(path))
+            {
+                using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(path)))
+                {
+                    foreach (JsonProperty item in document.RootElement.EnumerateObject())
+                        catalogue[item.Name] = item.Value.GetProperty("name").GetString() + ";" + item.Name + ";"
+                            + item.Value.GetProperty("price").GetString();
+                }
+            }
+            return catalogue;
+        }
+
         private static void Purchase(string sku, string placement, bool isSubscription)
         {
+            bool sold = _catalogue.ContainsKey(sku);
             Debug.Log("Billing: " + (isSubscription ? "subscription " : "product ") + sku + " at " + placement
                 + " for player " + _playerId + " (payload entries: " + (_payload == null ? 0 : _payload.size())
-                + "): not paid");
+                + "): " + (sold ? "not paid" : "not sold"));
             // sku;orderId;token;isSubscription;expirationMillis;result
-            Answer("onPurchaseFinished", sku + ";;;" + (isSubscription ? "true" : "false") + ";0;FAILED");
+            Answer("onPurchaseFinished", sku + ";;;" + (isSubscription ? "true" : "false") + ";0;"
+                + (sold ? "FAILED" : "SKU_INVALID"));
         }
 
         private static void Answer(string method, string text)

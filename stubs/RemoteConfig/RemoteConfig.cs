@@ -36,13 +36,14 @@ namespace BRIBEVEL.Modules
 
         /// <summary>
         /// The value under the key read by JsonUtility; a string value is returned as the plain string.
-        /// A missing key gives default(T).
+        /// A missing key gives the service's empty value: null for a string, an object with no field set
+        /// for a class.
         /// </summary>
         public static T Get<T>(string key)
         {
             string json;
             if (!_values.TryGetValue(key, out json))
-                return default(T);
+                return typeof(T).IsClass && typeof(T) != typeof(string) ? JsonUtility.FromJson<T>("{}") : default(T);
 
             if (typeof(T) == typeof(string))
             {
