@@ -105,21 +105,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            foreach (var go in Engine.Objects)
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (var component in go.components)
-                {
-                    if (type.IsInstanceOfType(component) && component)
-                    {
-                        return component;
-                    }
-                }
-            }
-            return null;
+            return ActiveComponents().FirstOrDefault(type.IsInstanceOfType);
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -132,15 +118,15 @@ namespace UnityEngine
         /// </summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var found = new System.Collections.Generic.List<T>();
-            foreach (var go in Engine.Objects)
-            {
-                if (go.activeInHierarchy)
-                {
-                    found.AddRange(go.components.OfType<T>().Where(component => component));
-                }
-            }
-            return found.ToArray();
+            return ActiveComponents().OfType<T>().ToArray();
+        }
+
+        /// <summary>
+        /// The live components of the active objects, in the order the objects were made.
+        /// </summary>
+        private static System.Collections.Generic.IEnumerable<Component> ActiveComponents()
+        {
+            return Engine.Objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).Where(component => component);
         }
     }
 }
