@@ -59,6 +59,9 @@ public class ARButton : MonoBehaviour
 
     private void CameraAuthorizationOnRejected()
     {
+        // A handler left when the popup was declined is removed first, so one confirm opens the
+        // settings once.
+        _buttonPopup.Confirm -= ButtonPopupOnConfirm;
         _buttonPopup.Confirm += ButtonPopupOnConfirm;
         // One string whose fields are separated by '|'.
         _buttonPopup.SetInfo("Missing camera permission|GO TO SETTINGS|NO|Camera access is required to use Augmented Reality. Please enable camera permissions on app settings.");

@@ -18,8 +18,9 @@ public class ChangeMaterialColorDueDaytime : MonoBehaviour
 
     private void OnEnable()
     {
-        // As with the particle version, each enable without RenderSettingsAdditive adds another
-        // OnLoadLight handler.
+        // With no RenderSettingsAdditive yet, the color waits for OnLoadLight. A handler left
+        // from an earlier enable is removed first, so one OnDestroy removes the only one.
+        RenderSettingsAdditive.OnLoadLight -= UpdateMaterial;
         if (_renderSettingsAdditive == null)
             RenderSettingsAdditive.OnLoadLight += UpdateMaterial;
         else

@@ -18,8 +18,9 @@ public class ChangeParticleColorDueDaytime : MonoBehaviour
 
     private void OnEnable()
     {
-        // With no RenderSettingsAdditive yet, the color waits for OnLoadLight. The handler is
-        // removed only in OnDestroy, so each such enable subscribes it again.
+        // With no RenderSettingsAdditive yet, the color waits for OnLoadLight. A handler left
+        // from an earlier enable is removed first, so one OnDestroy removes the only one.
+        RenderSettingsAdditive.OnLoadLight -= UpdateParticleSystem;
         if (renderSettingsAdditive == null)
             RenderSettingsAdditive.OnLoadLight += UpdateParticleSystem;
         else

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BRIBEVEL.Modules;
@@ -66,6 +67,35 @@ public class ABTestTests : IDisposable
         Assert.Equal(0, Count("Analytics: ABTestAttribution"));
         Assert.True(Host.Logged("abt[shop]="));
         Assert.False(Host.Logged("abt[old]"));
+    }
+
+    /// <summary>
+    /// Keeps the default logger's once-per-device rule: once given, it stays for the tests that follow.
+    /// </summary>
+    private class Recorder : BRIBEVEL.Modules.ABTest.IAnalyticsLogger
+    {
+        public int Events;
+
+        public void LogEvent(string eventId, Dictionary<string, object> parameters)
+        {
+            Events++;
+            var flag = "Recorder" + eventId + string.Concat(parameters.Values);
+            if (PlayerPrefs.HasKey(flag))
+                return;
+            PlayerPrefs.SetInt(flag, 1);
+            Analytics.LogEvent(eventId, parameters);
+        }
+    }
+
+    [Fact]
+    public void AGivenLoggerIsKeptWhenTheAutomaticStartRunsAgain()
+    {
+        Serve(Test("shop", "B", 2, "running"));
+        Host.Boot();
+        var logger = new Recorder();
+        BRIBEVEL.Modules.ABTest.Initialize(loggerCustom: logger);
+        Relaunch();
+        Assert.Equal(1, logger.Events);
     }
 
     [Fact]

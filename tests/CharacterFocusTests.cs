@@ -94,6 +94,8 @@ public class CharacterFocusTests
         Assert.True(Time.timeScale < 1f);
         focus.FocusStart();
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1f, _camera.SensivityMultiplier);
+        Assert.Equal(1f, _camera.StabilityMultiplier);
         Assert.False(_mask.activeSelf);
         Host.Frames(50, 0.02f);
         Assert.Equal(0, Played("Overload"));

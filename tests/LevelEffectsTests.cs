@@ -63,6 +63,25 @@ public class LevelEffectsTests
     }
 
     [Fact]
+    public void ObjectsEnabledAgainBeforeTheLightLoadsLeaveNoHandlerWhenDestroyed()
+    {
+        Host.Boot();
+        var material = Tinted();
+        var particles = Particles();
+        foreach (var go in new[] { Object.FindObjectOfType<ChangeMaterialColorDueDaytime>().gameObject, particles.gameObject })
+        {
+            go.SetActive(false);
+            go.SetActive(true);
+            Object.Destroy(go);
+        }
+        Host.Frames(1);
+        material.SetColor("_TintColor", Tint);
+        new GameObject("CityNight").AddComponent<RenderSettingsAdditive>();
+        Assert.Equal(Tint, material.GetColor("_TintColor"));
+        Assert.NotEqual(Night, particles.main.startColor.color);
+    }
+
+    [Fact]
     public void UnknownTimeOfDayHidesTheTintedObjectAndGraysParticles()
     {
         Host.Boot();

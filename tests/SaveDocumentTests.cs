@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using BRIBEVEL.Core;
 using UnityEngine;
@@ -30,6 +31,12 @@ public class SaveDocumentTests
         root["saved"] = SaveUtils.SaveDateTime(Saved);
         root["ticks"] = Saved.Ticks + 1;
         root["played"] = SaveUtils.SaveTimeSpan(new TimeSpan(1, 2, 3, 4, 5));
+        var scores = new SaveArray();
+        scores.Add(null);
+        scores.Add(7);
+        root["scores"] = scores;
+        root["none"] = null;
+        root["after"] = new SaveBool(true);
         return new SaveDocument(version, root);
     }
 
@@ -48,6 +55,10 @@ public class SaveDocumentTests
         Assert.Equal(DateTimeKind.Utc, saved.Kind);
         Assert.Equal(Saved.AddTicks(1), SaveUtils.LoadDateTime(root["ticks"]));
         Assert.Equal(new TimeSpan(1, 2, 3, 4, 5), SaveUtils.LoadTimeSpan(root["played"]));
+        // A null value is left out; what follows it still loads.
+        Assert.Equal(7, (int)((SaveArray)root["scores"]).Single());
+        Assert.False(root.Has("none"));
+        Assert.True(((SaveBool)root["after"]).Value);
     }
 
     [Fact]

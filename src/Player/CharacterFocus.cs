@@ -83,6 +83,8 @@ namespace Player
 			
 			_currentSensivityMultiplier = 1f;
 			_currentStabilityMultiplier = 1f;
+			_cameraMovement.SensivityMultiplier = _currentSensivityMultiplier;
+			_cameraMovement.StabilityMultiplier = _currentStabilityMultiplier;
 			_currentTime = 0f;
 			GameTime.TimeScale = 1f;
 		}
@@ -170,8 +172,8 @@ namespace Player
 				}
 			}
 
-			// The camera multipliers are only written while focusing or overloading, so they keep
-			// their last value afterwards.
+			// Besides Reset, the camera multipliers are only written while focusing or overloading,
+			// so after an overload they keep their last value.
 			if (_focusing || _overloading)
 			{
 				_cameraMovement.SensivityMultiplier = _currentSensivityMultiplier;

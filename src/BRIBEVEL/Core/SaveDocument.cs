@@ -154,7 +154,7 @@ namespace BRIBEVEL.Core
         /// </summary>
         public static System.DateTime GetCreationDateUtc(string savePath, System.DateTime defaultDate = new System.DateTime())
         {
-            return File.GetCreationTimeUtc(savePath + ".bin");
+            return File.Exists(savePath + ".bin") ? File.GetCreationTimeUtc(savePath + ".bin") : defaultDate;
         }
 
         public static SaveDocument Load(string savePath, byte[] encryptionKey)
@@ -190,7 +190,7 @@ namespace BRIBEVEL.Core
             catch(Exception e)
             {
                 Debug.LogError("Error reading savegame: " + e.Message);
-                return null;
+                return isBackup ? null : LoadFromBinary(savePath + BackupExtension, encryptionKey);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace BRIBEVEL.Core
@@ -218,8 +219,8 @@ namespace BRIBEVEL.Core
 
         public void WriteBinary(BinaryWriter writer, KeyStore keyStore)
         {
-            // Count
-            writer.Write(_items.Count);
+            // Count of the items written: a null or non-binarizable value is left out
+            writer.Write(_items.Values.OfType<IBinarizable>().Count());
 
             // Items
             foreach (var pair in _items)
@@ -301,8 +302,8 @@ namespace BRIBEVEL.Core
 
         public void WriteBinary(BinaryWriter writer, KeyStore keyStore)
         {
-            // Count
-            writer.Write(_items.Count);
+            // Count of the items written: a null or non-binarizable value is left out
+            writer.Write(_items.OfType<IBinarizable>().Count());
 
             // Items
             foreach (var item in _items)
@@ -507,7 +508,7 @@ namespace BRIBEVEL.Core
 
         public override bool CanSeek
         {
-            get { return _decoratedStream.CanRead; }
+            get { return _decoratedStream.CanSeek; }
         }
 
         public override bool CanWrite
@@ -544,7 +545,11 @@ namespace BRIBEVEL.Core
         public override void Write(byte[] buffer, int offset, int count)
         {
             if (_rc4 != null)
+            {
+                // Encrypts a copy, so the caller's buffer is left as it was.
+                buffer = (byte[])buffer.Clone();
                 _rc4.ProcessInPlace(buffer, offset, count);
+            }
             _crc32.Add(buffer, offset, count);
             _decoratedStream.Write(buffer, offset, count);
         }

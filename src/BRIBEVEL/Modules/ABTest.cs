@@ -68,24 +68,23 @@ namespace BRIBEVEL.Modules
         }
 
         /// <summary>
-        /// Runs automatically after the first scene loads; the custom arguments are applied only
-        /// when a config or serializer was already set.
+        /// Runs automatically after the first scene loads; each custom argument given replaces its
+        /// part, and a part not given keeps the one already set (or the default).
         /// </summary>
         public static void Initialize(IConfig configCustom=null, ITestSerializer testSerializerCustom=null, IAnalyticsLogger loggerCustom=null)
         {
-			if (config != null || testSerializer != null)
-			{
-				config = configCustom;
-				testSerializer = testSerializerCustom;
-				logger = loggerCustom;
-			}
+			if (config != null)
+				config.Update -= ConfigUpdated;
+
+			config = configCustom ?? config;
+			testSerializer = testSerializerCustom ?? testSerializer;
+			logger = loggerCustom ?? logger;
 
             if (config == null) config = new DefaultConfig();
             if (testSerializer == null) testSerializer = new DefaultSerializer();
             if (logger == null) logger = new DefaultLogger();
 
-            // Subscribes the handler on every call, so calling Initialize again adds another
-            // subscription.
+            // Any earlier subscription was removed above, so the handler is subscribed once.
             config.Update += ConfigUpdated;
 
             // Sends the stored test versions to remote config before any fresh config arrives.
