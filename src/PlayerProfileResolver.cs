@@ -41,8 +41,6 @@ public class PlayerProfileResolver : MonoBehaviour
 		//Tab Buttons
 		_playerProfie.Init(menuControl,_tabCreateSquad,_tabSquadDetails,_tabClanChat,_tabFindSquad);
 
-		var tabSelector = _playerProfie.TabSelector;
-
 		// Both rank-list buttons open Find Squad, and its OnWillShow then selects the Find Squad
 		// tab.
 		_clanPvpRankJoinSquadButton.onClick.Add(new EventDelegate(()=>{menuControl.ShowScreen(_screenFindSquad);}));

@@ -377,7 +377,7 @@ namespace BRIBEVEL.Core
                     {
                         if ((temp & 1) == 1)
                         {
-                            temp = (uint)((temp >> 1) ^ poly);
+                            temp = (temp >> 1) ^ poly;
                         }
                         else
                         {

@@ -150,8 +150,7 @@ namespace BRIBEVEL.Modules
 
                 bool burn = false;
                 foreach (Test firebaseTest in firebaseTests) {
-                    var nname = firebaseTest.name;
-                    Test cachedTest = cachedTests.Find(t => t.name.Equals(nname));
+                    Test cachedTest = cachedTests.Find(t => t.name.Equals(firebaseTest.name));
                     
                     if (cachedTest == null) {
                         // When new tests are disabled, a test never seen before is stored with a
