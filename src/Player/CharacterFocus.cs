@@ -123,7 +123,7 @@ namespace Player
 					_focusing = true;
 					_prefocus = false;
 					_focusMask.gameObject.SetActive(true);
-					_focusMask.localScale = new Vector3(1, 1, 1) * _maskStartSize;
+					_focusMask.localScale = Vector3.one * _maskStartSize;
 					GetComponent<AudioSource>().PlayOneShot(_focusSound);
 				}
 			}
@@ -142,7 +142,7 @@ namespace Player
 				_currentSensivityMultiplier = Mathf.Lerp(_currentSensivityMultiplier, _sensivityMultiplier, _transitionSpeed * dt);
 				_currentStabilityMultiplier = Mathf.Lerp(_currentStabilityMultiplier, _stabilityMultiplier, _transitionSpeed * dt);
 				_focusMask.localScale =
-					new Vector3(1, 1, 1) * Mathf.Lerp(_maskStartSize, _maskEndSize, _effectCurve.Evaluate(_currentTime / _focusDuration));
+					Vector3.one * Mathf.Lerp(_maskStartSize, _maskEndSize, _effectCurve.Evaluate(_currentTime / _focusDuration));
 
 				_currentTime += dt;
 				if (_currentTime >= _focusDuration)

@@ -37,7 +37,7 @@ namespace BRIBEVEL.Core
 
         public SaveDocument(SaveObject root)
         {
-            this.Version = 0;
+            this.Version = UndefinedVersion;
             this.Root = root;
         }
         #endregion
