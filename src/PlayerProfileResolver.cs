@@ -50,41 +50,41 @@ public class PlayerProfileResolver : MonoBehaviour
 		{
 			menuControl.ShowScreen(_screenPlayerInfo);
 		}));
-		_screenPlayerInfo.OnWillShow.AddListener((() =>
+		_screenPlayerInfo.OnWillShow.AddListener(() =>
 		{
 			_playerProfie.TabSelector.SetCurrentSelectedTab(_tabPlayerInfo);
-		}));
+		});
 
-		_tabCreateSquad.onClick.Add(new EventDelegate((() =>
+		_tabCreateSquad.onClick.Add(new EventDelegate(() =>
 		{
 			menuControl.ShowScreen(_screenCreateSquad);
-		})));
-		_screenCreateSquad.OnWillShow.AddListener((() =>
+		}));
+		_screenCreateSquad.OnWillShow.AddListener(() =>
 		{
 			_playerProfie.TabSelector.SetCurrentSelectedTab(_tabCreateSquad);
-		}));
+		});
 		
-		_tabFindSquad.onClick.Add(new EventDelegate((()=>
+		_tabFindSquad.onClick.Add(new EventDelegate(()=>
 		{
 			menuControl.ShowScreen(_screenFindSquad);
-		})));
-		_screenFindSquad.OnWillShow.AddListener((() =>
+		}));
+		_screenFindSquad.OnWillShow.AddListener(() =>
 		{
 			_playerProfie.TabSelector.SetCurrentSelectedTab(_tabFindSquad);
-		}));
+		});
 		
 		// The clan chat screen gets no OnWillShow hook here, so reaching it another way does not
 		// change the selected tab.
-		_tabClanChat.onClick.Add(new EventDelegate((() =>
+		_tabClanChat.onClick.Add(new EventDelegate(() =>
 		{
 			menuControl.ShowScreen(_screenClanChat);
-		})));
+		}));
 		
 		
 		// Looked up once. If the details screen has no ClanDetailsWindow, this is null and the tab
 		// only shows the screen.
-		_detailsWindow = _screenSquadDetails.Windows.Find((w => w is Menu.ClanDetailsWindow)) as Menu.ClanDetailsWindow;
-		_tabSquadDetails.onClick.Add(new EventDelegate((() =>
+		_detailsWindow = _screenSquadDetails.Windows.Find(w => w is Menu.ClanDetailsWindow) as Menu.ClanDetailsWindow;
+		_tabSquadDetails.onClick.Add(new EventDelegate(() =>
 		{	
 			
 			// If the details screen is already open, it may be showing another clan. In that case
@@ -99,15 +99,15 @@ public class PlayerProfileResolver : MonoBehaviour
 			{
 				menuControl.ShowScreen(_screenSquadDetails);
 			}
-		})));
+		}));
 		
-		_screenSquadDetails.OnWillShow.AddListener((() =>
+		_screenSquadDetails.OnWillShow.AddListener(() =>
 		{	
 			// The tab is selected only when the window holds the player's own clan. Showing
 			// another clan's details leaves the tab selection unchanged.
 			if(_detailsWindow!=null && _detailsWindow.IsPlayerClan)
 				_playerProfie.TabSelector.SetCurrentSelectedTab(_tabSquadDetails);
-		}));
+		});
 
 	}
 	
